@@ -778,7 +778,7 @@ namespace Teleportationman
                 // The icon's alpha follows the weapon cooldown. A value of 255 means the weapon is
                 // ready, and the icon is then tinted green. Icons are placed 100 px apart starting
                 // at x = 70, and the selected one is drawn at 1.5×.
-                Color icoloraoleco = new Color(FallingResetMinimum, 255, 255, MyWeapon[i].CDTime());
+                Color icoloraoleco = new Color(FallingResetMinimum, 255, 255, (int)MyWeapon[i].CDTime());
                 float scales = 1;
 
                 if (i == CurrentWeapon)

@@ -29,10 +29,10 @@ namespace Teleportationman.GameMenu
 			switch(FocusEntry)
 			{
 				case 4:
-					this.menuChange(this, new MenuEventArgs(6));
+					this.menuChange(this, new MenuEventArgs(6, false));
 					break;
 				case 5:
-					this.menuChange(this, new MenuEventArgs(0));
+					this.menuChange(this, new MenuEventArgs(0, false));
 					break;
 			}
 		}

@@ -1,6 +1,6 @@
 using Microsoft.Xna.Framework.Content;
 using Teleportationman.GameStateManagement;
-using Teleportationman.GameStateManagement.GameStateHandler;
+using static Teleportationman.GameStateManagement.GameStateHandler;
 
 namespace Teleportationman.GameMenu
 {

@@ -20,6 +20,11 @@ namespace Teleportationman.GameMenu
     {
         List<LevelMessage> Messages = new List<LevelMessage>();
         SoundEffect Die;
+        enum eMenu
+        {
+            CheckPoint,
+            Quit
+        }
         #region Constructors
         public DeathMenu(ContentManager theContent, GameStateHandler.MenuEventHandler mChange)
             : base("Calibri", theContent, mChange)

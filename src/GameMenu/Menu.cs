@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Content;
 
 namespace Teleportationman.GameMenu
@@ -56,7 +54,7 @@ namespace Teleportationman.GameMenu
             this.theContent = theContent;
             
             font = this.theContent.Load<SpriteFont>(@"Menu\" + FontAsset);
-            fontbold = this.theContent.Load<SpriteFont>(@"Menu/" + FontAsset + "bold");
+            fontbold = this.theContent.Load<SpriteFont>(@"Menu/" + FontAsset + "Bold");
         }
         
         public virtual void Update(GameTime theGameTime)

@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Teleportationman.GameStateManagement;
-using Teleportationman.GameStateManagement.GameStateHandler;
+using static Teleportationman.GameStateManagement.GameStateHandler;
 
 namespace Teleportationman.GameMenu
 {

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Teleportationman.GameStateManagement.GameStateHandler;
+using static Teleportationman.GameStateManagement.GameStateHandler;
 using Teleportationman.Entities;
 
 namespace Teleportationman.Levels

@@ -23,7 +23,7 @@ namespace Teleportationman.Mobs
             SoundDeaths.Add(theContentManager.Load<SoundEffect>("Mobs\\testMob\\Sound\\s3"));
             
             // Next's upper bound is exclusive, so each colour channel ranges over 0–254.
-            _Color = new Color((byte)GSLevel.rand.Next(0, 255), (byte)GSLevel.rand.Next(0, 255), (byte)GSLevel.rand.Next(0, 255), 255);
+            _Color = new Color((byte)GSLevel.rand.Next(0, 255), (byte)GSLevel.rand.Next(0, 255), (byte)GSLevel.rand.Next(0, 255), (byte)255);
             if (NewScale != 0)
             {
                 Scale = NewScale;

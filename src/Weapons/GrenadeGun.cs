@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Teleportationman.Entities;
-using Teleportationman.ObjectManagement;
 
 namespace Teleportationman.Weapons
 {
@@ -29,9 +28,8 @@ namespace Teleportationman.Weapons
         public override void Update(GameTime time)
         {
             if (Buffer < Cooldown) Buffer += time.ElapsedGameTime.Milliseconds;
-            // Gravity is applied to every fireball in Weapon.FireBalls, not only those this gun
-            // fired.
-            foreach (Fireball a in Weapon.FireBalls)
+            // Gravity is applied to every fireball this gun fired.
+            foreach (Fireball a in FireBalls)
             {
                 // Subtracting -2000 * dt adds to Y, which points down on screen. At 60 fps that is
                 // about +33 per frame. A shot launched at -600 peaks after 0.3 s.
