@@ -79,7 +79,7 @@ namespace Teleportationman
             {
                 string[] x = Directory.GetDirectories("CheckPoints");
                 foreach (string s in x)
-                    if (s != "CheckPoints\\" + lArgs.LevelName)
+                    if (s != "CheckPoints/" + lArgs.LevelName)
                         Directory.Delete(s, true);
             }
             else if (lArgs.ChangeGS)
@@ -126,7 +126,7 @@ namespace Teleportationman
             for (int i = LevelList.Count - 1; i > -1; i--)
                 try
                 {
-                    string[] CPList = Directory.GetFiles(@"CheckPoints\" + LevelList[i].theLevelName);
+                    string[] CPList = Directory.GetFiles("CheckPoints/" + LevelList[i].theLevelName);
                     if (CPList.Length > 0)
                     {
                         // If the checkpoint belongs to an earlier level than the current one, the

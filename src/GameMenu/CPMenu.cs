@@ -41,10 +41,10 @@ namespace Teleportationman.GameMenu
 
             CPs = Directory.GetFiles("CheckPoints/" + stringLevel + "/").Length;
 
-            // Entries is Beginning, one row per checkpoint, then Back, so Count-1 equals CPs when
+            // Entries is Beginning, one row per checkpoint, then Back, so Count-2 equals CPs when
             // current. Two files give four entries. It is rebuilt only when the file count
             // changes.
-            if (Entries.Count - 1 != CPs)
+            if (Entries.Count - 2 != CPs)
             {
                 Entries.Clear();
 

@@ -264,7 +264,7 @@ namespace Teleportationman.Levels
                 {
                     // The message is chosen before Save, because Save writes the file and so
                     // changes the result of File.Exists.
-                    if (!File.Exists("CheckPoints\\" + CP.file)) { Messages.Add(new LevelMessage("New CheckPoint!", theContentManager)); }
+                    if (!File.Exists("CheckPoints/" + CP.file)) { Messages.Add(new LevelMessage("New CheckPoint!", theContentManager)); }
                     else { Messages.Add(new LevelMessage("Renewed CheckPoint!", theContentManager)); }
                     Save(CP);
                     break;
@@ -511,12 +511,12 @@ namespace Teleportationman.Levels
                 CheckPointSound.RemoveAt(SoundNr);
             }
             CP.Saved = true;
-            if (!Directory.Exists("CheckPoints\\" + LevelName)) { Directory.CreateDirectory("CheckPoints\\" + LevelName); }
+            if (!Directory.Exists("CheckPoints/" + LevelName)) { Directory.CreateDirectory("CheckPoints/" + LevelName); }
             // Saving again over an existing checkpoint deletes every later checkpoint file, so a
             // file never runs ahead of the current progress.
-            if (File.Exists("CheckPoints\\" + CP.file))
+            if (File.Exists("CheckPoints/" + CP.file))
             {
-                // CP.file is taken to be "LevelName\0N.xml". Removing the level folder, the ".xml"
+                // CP.file is taken to be "LevelName/0N.xml". Removing the level folder, the ".xml"
                 // and the leading "0" leaves N, and int.Parse throws on any other shape.
                 string F = CP.file.Remove(0, LevelName.Length + 1);
                 F = F.Remove(F.Length - 4);
@@ -524,15 +524,15 @@ namespace Teleportationman.Levels
                 int NrExisting = int.Parse(F);
                 // The file count is the upper bound for N. This assumes the files are numbered
                 // 01..0K with no gaps.
-                int FilesInDir = Directory.GetFiles("CheckPoints\\" + LevelName + "\\").Length;
+                int FilesInDir = Directory.GetFiles("CheckPoints/" + LevelName + "/").Length;
                 for (int i = NrExisting + 1; i <= FilesInDir; i++)
                 {
-                    File.Delete("CheckPoints\\" + LevelName + "\\0" + i.ToString() + ".xml");
+                    File.Delete("CheckPoints/" + LevelName + "/0" + i.ToString() + ".xml");
                 }
                 levelChange(this, new LevelEventArgs(true, LevelName));
             }
 
-            XmlTextWriter writer = new XmlTextWriter("CheckPoints\\" + CP.file, null);
+            XmlTextWriter writer = new XmlTextWriter("CheckPoints/" + CP.file, null);
             try
             {
                 writer.Formatting = Formatting.Indented;
@@ -576,7 +576,7 @@ namespace Teleportationman.Levels
                     }
                 }
                 writer.WriteEndElement();
-                string[] Debugfelsökning = Directory.GetFiles("CheckPoints\\" + LevelName.ToString());
+                string[] Debugfelsökning = Directory.GetFiles("CheckPoints/" + LevelName.ToString());
             }
             finally
             {
@@ -591,7 +591,7 @@ namespace Teleportationman.Levels
             // so they do not trigger again.
             for (int j = 0; j < Number; j++) { CheckPoints[j].Saved = true; }
 
-            string path = "CheckPoints\\" + LevelName + "\\0" + Number.ToString() + ".xml";
+            string path = "CheckPoints/" + LevelName + "/0" + Number.ToString() + ".xml";
             XmlDocument readInFile = new XmlDocument();
             // Setting XmlResolver to null stops external entities or DTDs in the file from being
             // fetched while it loads.

@@ -415,9 +415,9 @@ namespace Teleportationman.Levels
             AddObstacles(5662,  377, 11, 16);
             AddObstacles(5877,  368, 11, 14);
             
-            // The name is LevelName plus a backslash and a 1-based index. The first checkpoint
-            // becomes SpaceLevel1\01. The index counts checkpoints added before this one.
-            CheckPoints.Add(new Checkpoint(2800, LevelName + "\\0" + (CheckPoints.Count + 1)));
+            // The name is LevelName plus a slash and a 1-based index. The first checkpoint
+            // becomes SpaceLevel1/01. The index counts checkpoints added before this one.
+            CheckPoints.Add(new Checkpoint(2800, LevelName + "/0" + (CheckPoints.Count + 1)));
 
             // Death Y of 900 lies below every ground point, which reach at most about 622, and far
             // above the 10000 pit floors.

@@ -577,12 +577,12 @@ namespace Teleportationman.Levels
 
             #endregion
             #region CheckPoints/("X",, "Y",, "Path",)
-            // Count is read before Add, so the paths are LevelName + "\01", "\02" and "\03". The
+            // Count is read before Add, so the paths are LevelName + "/01", "/02" and "/03". The
             // leading 0 is a literal character, not padding. The x values 1700, 2900 and 3900 must
             // stay in increasing order for the count-based numbering to follow the route.
-            CheckPoints.Add(new Checkpoint(1700, LevelName + @"\0" + (CheckPoints.Count + 1).ToString()));
-            CheckPoints.Add(new Checkpoint(2900, LevelName + @"\0" + (CheckPoints.Count + 1).ToString()));
-            CheckPoints.Add(new Checkpoint(3900, LevelName + @"\0" + (CheckPoints.Count + 1).ToString()));
+            CheckPoints.Add(new Checkpoint(1700, LevelName + @"/0" + (CheckPoints.Count + 1).ToString()));
+            CheckPoints.Add(new Checkpoint(2900, LevelName + @"/0" + (CheckPoints.Count + 1).ToString()));
+            CheckPoints.Add(new Checkpoint(3900, LevelName + @"/0" + (CheckPoints.Count + 1).ToString()));
             #endregion
             #region Player/Level Properties
 

@@ -40,15 +40,15 @@ namespace Teleportationman.Levels
             MediaPlayer.Volume = 0.25f;
 
 
-            // Each checkpoint name is the level name plus a backslash and "0" plus its 1-based
+            // Each checkpoint name is the level name plus a slash and "0" plus its 1-based
             // position, built from the list count before the Add. For example, the first becomes
-            // firstLevel\01 and the fifth firstLevel\05. Moving or reordering these lines
+            // firstLevel/01 and the fifth firstLevel/05. Moving or reordering these lines
             // renumbers the names.
-            CheckPoints.Add(new Checkpoint(2220, LevelName + @"\0" + (CheckPoints.Count + 1).ToString()));
-            CheckPoints.Add(new Checkpoint(6770, LevelName + @"\0" + (CheckPoints.Count + 1).ToString()));
-            CheckPoints.Add(new Checkpoint(11650, LevelName + @"\0" + (CheckPoints.Count + 1).ToString()));
-            CheckPoints.Add(new Checkpoint(16254, LevelName + @"\0" + (CheckPoints.Count + 1).ToString()));
-            CheckPoints.Add(new Checkpoint(20000, LevelName + @"\0" + (CheckPoints.Count + 1).ToString()));
+            CheckPoints.Add(new Checkpoint(2220, LevelName + @"/0" + (CheckPoints.Count + 1).ToString()));
+            CheckPoints.Add(new Checkpoint(6770, LevelName + @"/0" + (CheckPoints.Count + 1).ToString()));
+            CheckPoints.Add(new Checkpoint(11650, LevelName + @"/0" + (CheckPoints.Count + 1).ToString()));
+            CheckPoints.Add(new Checkpoint(16254, LevelName + @"/0" + (CheckPoints.Count + 1).ToString()));
+            CheckPoints.Add(new Checkpoint(20000, LevelName + @"/0" + (CheckPoints.Count + 1).ToString()));
 
 
             // The sky sits on layer 0 with zero scroll factors, so it stays fixed behind
