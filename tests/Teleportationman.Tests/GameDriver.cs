@@ -31,7 +31,7 @@ namespace Teleportationman.Tests
             Directory.SetCurrentDirectory(folder);
             thread = new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); });
             thread.Start();
-            Run(() =>
+            OnGameThread(() =>
             {
                 Game = new Game1();
                 Game.InactiveSleepTime = TimeSpan.Zero;
@@ -43,13 +43,19 @@ namespace Teleportationman.Tests
         /// <summary>
         /// Runs a test body on the game's thread, from the title menu with no checkpoints saved.
         /// </summary>
-        public void Run(Action body)
+        public void Run(Action body) => OnGameThread(() =>
+        {
+            ToTitle();
+            body();
+        });
+
+        void OnGameThread(Action action)
         {
             ExceptionDispatchInfo error = null;
             using ManualResetEventSlim done = new ManualResetEventSlim();
             work.Add(() =>
             {
-                try { body(); }
+                try { action(); }
                 catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
                 done.Set();
             });
@@ -59,12 +65,70 @@ namespace Teleportationman.Tests
 
         public void Dispose()
         {
-            Run(() => Game.Dispose());
+            OnGameThread(() => Game.Dispose());
             work.CompleteAdding();
             thread.Join();
         }
 
         #region Driving
+
+        void ToTitle()
+        {
+            ExitToTitle();
+            CurrentMenu.FocusEntry = 0;
+            ExitRequested = false;
+            if (Directory.Exists("CheckPoints"))
+                Directory.Delete("CheckPoints", true);
+        }
+
+        /// <summary>
+        /// Leaves whatever is open the way a player would: Escape, or "Exit to Menu" in a popup.
+        /// </summary>
+        public void ExitToTitle()
+        {
+            for (int i = 0; i < 10 && !(CurrentState is GSMenu && !GSMenu.Popup && CurrentMenu is TitleMenu); i++)
+            {
+                if (InLevel)
+                    Press(Keys.Escape);
+                else if (CurrentMenu is EscapeMenu || CurrentMenu is DeathMenu)
+                    Press(Keys.Down, Keys.Enter);
+                else
+                    Press(Keys.Escape);
+            }
+            Assert.IsType<TitleMenu>(CurrentMenu);
+        }
+
+        /// <summary>
+        /// Play, the level's entry (0 Level One, 1 Level Two, 2 Level Three), then the entry of its
+        /// checkpoint menu (0 Beginning, N checkpoint N).
+        /// </summary>
+        public void StartLevel(int level, int checkPoint = 0)
+        {
+            Press(Keys.Enter);
+            for (int i = 0; i <= level; i++)
+                Press(Keys.Down);
+            Press(Keys.Enter);
+            for (int i = 0; i < checkPoint; i++)
+                Press(Keys.Down);
+            Press(Keys.Enter);
+            Assert.True(InLevel && CurrentLevel.LoadedContent);
+        }
+
+        /// <summary>
+        /// Writes CheckPoints/level/0N.xml in the form Level.Save writes it; mobs are type names
+        /// from Teleportationman.Mobs with their positions.
+        /// </summary>
+        public static void WriteCheckPoint(string level, int number, float x, float y, int hp = 5, (string type, float x, float y)[] mobs = null, params int[] usedScripts)
+        {
+            Directory.CreateDirectory("CheckPoints/" + level);
+            string xml = "<CheckPoint><Teleportationman.Player1><Position X=\"" + x + "\" Y=\"" + y + "\" /><HP Amount=\"" + hp + "\" /></Teleportationman.Player1><Mobs>";
+            foreach ((string type, float mx, float my) in mobs ?? new (string, float, float)[0])
+                xml += "<Teleportationman.Mobs." + type + "><Position X=\"" + mx + "\" Y=\"" + my + "\" /></Teleportationman.Mobs." + type + ">";
+            xml += "</Mobs><ScriptsUsed>";
+            foreach (int script in usedScripts)
+                xml += "<Script Index=\"" + script + "\" />";
+            File.WriteAllText("CheckPoints/" + level + "/0" + number + ".xml", xml + "</ScriptsUsed></CheckPoint>");
+        }
 
         static List<Keys> HeldKeys => (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
@@ -86,14 +150,16 @@ namespace Teleportationman.Tests
         }
 
         /// <summary>
-        /// Presses each key once, leaving the menus' 150 ms input delay to run out after each.
+        /// Presses each key once, after the menus' 150 ms input delay has run out, and lets the
+        /// game take it in.
         /// </summary>
         public void Press(params Keys[] keys)
         {
             foreach (Keys key in keys)
             {
+                Frames(10);
                 Hold(1, key);
-                Frames(12);
+                Frames(2);
             }
         }
 
@@ -128,6 +194,8 @@ namespace Teleportationman.Tests
         internal static Level CurrentLevel => (Level)Get(typeof(GSLevel), "CurrentLevel");
         internal static Player1 Player => (Player1)Get(CurrentLevel, "player");
         internal bool InLevel => CurrentState is GSLevel && !GSMenu.Popup;
+        internal static List<Mobs.Mob> MobList => Teleportationman.Mobs.Mob.MobList;
+        internal static List<string> Messages => ((List<LevelMessage>)Get(CurrentLevel, "Messages")).ConvertAll(m => (string)Get(m, "Message"));
 
         /// <summary>
         /// Reads a field or property, private or inherited, of an object or (given a Type) a class.
