@@ -680,7 +680,7 @@ namespace Teleportationman.Levels
                 }
 
 
-                // tmpMobCount is the list size taken right after the arena's lead mob was added.
+                // tmpMobCount is the list size taken right before the arena's lead mob was added.
                 // When the list shrinks back to that size or below, the fight ends and the clamps
                 // stop.
                 if (Mob.MobList.Count <= tmpMobCount)
@@ -755,12 +755,12 @@ namespace Teleportationman.Levels
                     break;
 
                 case 6:
-                    // The arena's lead mob is added before tmpMobCount is read, so its own count
-                    // is part of the threshold that ends the fight.
+                    // tmpMobCount is read before the arena's lead mob is added, so the fight lasts
+                    // until the lead mob and every wave are gone.
+                    tmpMobCount = Mob.MobList.Count;
                     Mob.MobList.Add(new Mobs.eyeMob(theContentManager, new Vector2(20000, 100), true, 2.2f, player, 20));
                     BossFight = true;
                     tmp = 10;
-                    tmpMobCount = Mob.MobList.Count;
                     break;
                 
             }

@@ -132,10 +132,21 @@ namespace Teleportationman.Tests
 
         static List<Keys> HeldKeys => (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
+        int frame;
+
+        /// <summary>
+        /// Runs frames of exactly one 1/60 s update each, however long the last one took to draw;
+        /// only every fourth frame is drawn, since drawing is slow without a graphics card.
+        /// </summary>
         public void Frames(int count)
         {
             for (int i = 0; i < count; i++)
+            {
+                Game.ResetElapsedTime();
+                if (++frame % 4 != 0)
+                    Game.SuppressDraw();
                 Game.RunOneFrame();
+            }
         }
 
         /// <summary>
@@ -172,7 +183,7 @@ namespace Teleportationman.Tests
             try
             {
                 for (int i = 0; i < frames && !condition(); i++)
-                    Game.RunOneFrame();
+                    Frames(1);
                 Assert.True(condition(), "condition not met within " + frames + " frames");
             }
             finally
