@@ -1,4 +1,6 @@
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using Teleportationman.GameMenu;
 using Xunit;
 using static Teleportationman.Tests.GameDriver;
@@ -14,8 +16,11 @@ namespace Teleportationman.Tests
         [Fact]
         public void StartsOnTheTitleMenuAndExitQuits() => game.Run(() =>
         {
+            Assert.Equal(new Rectangle(0, 0, 1280, 720), game.Game.GraphicsDevice.PresentationParameters.Bounds);
             Assert.IsType<TitleMenu>(CurrentMenu);
             Assert.Equal(new[] { "Play", "Credits", "Exit" }, Entries);
+            Assert.Equal(MediaState.Playing, MediaPlayer.State);
+            Assert.Equal("JustWorldLies", MediaPlayer.Queue.ActiveSong.Name);
             Assert.Equal("Play", FocusedEntry);
 
             game.Press(Keys.Down, Keys.Down);
