@@ -21,12 +21,12 @@ namespace Teleportationman.Tests
     {
         readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         readonly Thread thread;
+        readonly string folder = Path.Combine(Path.GetTempPath(), "teleportationman-" + Guid.NewGuid());
         internal Game1 Game;
         public bool ExitRequested;
 
         public GameDriver()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "teleportationman-" + Guid.NewGuid());
             Directory.CreateDirectory(folder);
             Directory.SetCurrentDirectory(folder);
             thread = new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); });
@@ -68,6 +68,7 @@ namespace Teleportationman.Tests
             OnGameThread(() => Game.Dispose());
             work.CompleteAdding();
             thread.Join();
+            Directory.Delete(folder, true);
         }
 
         #region Driving
