@@ -46,7 +46,7 @@ namespace Teleportationman
         {
             // The speed is Distance / 5 clamped to 500..4000 in the sign of Direction, then scaled
             // by frame time; a Direction of 0 gives no movement.
-            Position += new Vector2(0, MathHelper.Clamp(Distance / MovementFactor, MinMovSpeed * Direction, MaxMovSpeed * Direction) * ElapsedTime);
+            Position += new Vector2(0, MathHelper.Clamp(Distance / MovementFactor, MathHelper.Min(MinMovSpeed * Direction, MaxMovSpeed * Direction), MathHelper.Max(MinMovSpeed * Direction, MaxMovSpeed * Direction)) * ElapsedTime);
         }
     }
 }

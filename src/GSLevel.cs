@@ -120,9 +120,8 @@ namespace Teleportationman
         public void LoadLatestCheckPoint()
         {
             // Searches from the last level backward for the first folder that contains checkpoint
-            // files. The number of files is used as the index of the newest checkpoint. Errors
-            // such as a missing folder are swallowed and the search moves on to the previous
-            // level.
+            // files. The number of files is used as the index of the newest checkpoint. A missing
+            // folder moves the search on to the previous level; other errors are not swallowed.
             for (int i = LevelList.Count - 1; i > -1; i--)
                 try
                 {
@@ -142,7 +141,7 @@ namespace Teleportationman
                         break;
                     }
                 }
-                catch (Exception)
+                catch (DirectoryNotFoundException)
                 {
 
                 }

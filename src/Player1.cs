@@ -245,7 +245,8 @@ namespace Teleportationman
 
             
                 // Every weapon's shots are checked against every mob. A shot that is still live
-                // damages each mob it overlaps. Finished shots are removed from the list.
+                // damages each mob it overlaps. Finished shots are removed from the list, and the
+                // shot that moves into the freed index is checked next.
                 foreach (Weapon Weapon in MyWeapon)
                 {
                     foreach (Mob x in Mob.MobList)
@@ -254,7 +255,7 @@ namespace Teleportationman
                         {
                             if (Weapon.Shots[i].Done)
                             {
-                                Weapon.Shots.RemoveAt(i);
+                                Weapon.Shots.RemoveAt(i--);
                             }
                             else if (Weapon.Shots[i].Hitbox.Intersects(x.theHitbox))
                             {
@@ -299,6 +300,7 @@ namespace Teleportationman
                 if ((State == state.Running || State == state.Idle))
                 {
                     InitiateJump(true);
+                    JumpBuffer = 0;
                 }
             }
             // Both arrows held together only slow the player while on the ground. In the air,
@@ -600,7 +602,7 @@ namespace Teleportationman
             Vector2 GettedYPoint = new Vector2(0, 0);
             if (Math.Round(WayPoints[WayPointIndex].X, 0) == Math.Round(Position.X, 0) || Math.Round(WayPoints[WayPointIndex - 1].X, 0) == Math.Round(Position.X, 0))
             {
-                GettedYPoint = new Vector2(Position.X, WayPoints[WayPointIndex].Y);
+                GettedYPoint = new Vector2(Position.X, Math.Round(WayPoints[WayPointIndex].X, 0) == Math.Round(Position.X, 0) ? WayPoints[WayPointIndex].Y : WayPoints[WayPointIndex - 1].Y);
             }
             else if (MathHelper.Clamp(Position.X, WayPoints[WayPointIndex - 1].X, WayPoints[WayPointIndex].X) == Position.X)
             {
@@ -795,7 +797,7 @@ namespace Teleportationman
             }
             // The origin is the bottom centre of the stand texture, so Position marks the feet.
             // The sprite is drawn relative to the camera.
-            aSprite.Draw(Textures[CurrentTexture],Position - Camera.Position, sheetFrame, new Color(255, 255, 255, 255), 0f, new Vector2(playerStandTexture.Width/2, (float)playerStandTexture.Height), Scale, spriteEffect, 0f);
+            aSprite.Draw(Textures[CurrentTexture],Position - Camera.Position, sheetFrame, new Color(255, 255, 255, 255), rotation, new Vector2(playerStandTexture.Width/2, (float)playerStandTexture.Height), Scale, spriteEffect, 0f);
             foreach (Weapon Weapon in MyWeapon)
             {
                 Weapon.Draw(aSprite);

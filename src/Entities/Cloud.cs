@@ -28,15 +28,15 @@ namespace Teleportationman.Entities
         }
 
         /// <summary>
-        /// The multiply compounds each time a cloud respawns, so AccelerationY and MaxYMovement
-        /// drift further with every respawn.
+        /// AccelerationY and MaxYMovement are set from their starting values and the new scale, so
+        /// they don't compound over respawns. Clouds always drift left, whatever DirectionX is.
         /// </summary>
         void RandomScaleSpeed()
         {
             this._Scale = GSLevel.rand.Next(4, 20) / 10f;
-            AccelerationY = AccelerationY * this._Scale;
-            MaxYMovement = MaxYMovement * this._Scale;
-            Speed.X = GSLevel.rand.Next(4, (int)MaxSpeedX) * DirectionX * this._Scale;
+            AccelerationY = 0.5f * this._Scale;
+            MaxYMovement = 1.8f * this._Scale;
+            Speed.X = -GSLevel.rand.Next(4, (int)MaxSpeedX) * this._Scale;
             // Next's upper bound is exclusive. With the starting values, the casts give Next(0, 1)
             // at scale 1, so Speed.Y starts at 0.
             Speed.Y = GSLevel.rand.Next((int)AccelerationY, (int)MaxYMovement) * this._Scale;

@@ -76,9 +76,9 @@ namespace Teleportationman.Entities
                 SoundShoot = Content.Load<SoundEffect>("Player/Sound/Shoot");
                 SoundExplo = Content.Load<SoundEffect>("Player/Sound/ShotExplo");
             }
-            // The hitbox takes one frame of the 5-frame flying strip and starts at the ball's
-            // top-left position.
-            _Hitbox = new Rectangle((int)Position.X, (int)Position.Y, ball.Width / 5, ball.Height);
+            // The hitbox takes one frame of the 5-frame flying strip and is centred on the ball's
+            // position, as the ball is drawn.
+            _Hitbox = new Rectangle((int)Position.X - ball.Width / 10, (int)Position.Y - ball.Height / 2, ball.Width / 5, ball.Height);
             SoundShoot.Play();
         }
         public Fireball(Vector2 Position, Vector2 Velocity, ContentManager Content, float Rotation, bool Sound)
@@ -111,7 +111,7 @@ namespace Teleportationman.Entities
             }
             // The hitbox is set after the optional sound here, in reverse of the first overload;
             // the order has no effect.
-            _Hitbox = new Rectangle((int)Position.X, (int)Position.Y, ball.Width / 5, ball.Height);
+            _Hitbox = new Rectangle((int)Position.X - ball.Width / 10, (int)Position.Y - ball.Height / 2, ball.Width / 5, ball.Height);
         }
         bool done;
         public bool Done { get { return done; } }
@@ -153,7 +153,7 @@ namespace Teleportationman.Entities
                 }
                 // The hitbox follows the position but keeps its size, which stays zero after
                 // Impact.
-                _Hitbox = new Rectangle((int)Position.X, (int)Position.Y, Hitbox.Width, Hitbox.Height);
+                _Hitbox = new Rectangle((int)Position.X - Hitbox.Width / 2, (int)Position.Y - Hitbox.Height / 2, Hitbox.Width, Hitbox.Height);
                 Vector2 RelativePos = Position - Camera.Position;
                 // The ball is removed once it leaves the view plus a margin: -300..1580
                 // horizontally and -400..1100 vertically, around the 1280x720 screen.
@@ -170,14 +170,14 @@ namespace Teleportationman.Entities
                 }
                 else
                 {
-                    // The explosion plays frames up to 6 and then finishes; ExploBuffer is never
-                    // reset, so after the first 20 ms it advances one frame per update.
+                    // The explosion plays frames up to 6, one every 20 ms, and then finishes.
                     if (CurrentFrame != 6)
                     {
                         CurrentFrame++;
                     }
                     else
                     { done = true; }
+                    ExploBuffer = 0;
                 }
             }
             // The texture is flipped for any ball moving right.
@@ -188,13 +188,14 @@ namespace Teleportationman.Entities
             else { fEffect = SpriteEffects.None; }
         }
         /// <summary>
-        /// Starts the explosion and clears the hitbox so the ball cannot hit again; the frame index
-        /// carries over from the flying strip.
+        /// Starts the explosion from its first frame and clears the hitbox so the ball cannot hit
+        /// again.
         /// </summary>
         public void Impact()
         {
             SoundExplo.Play();
             state = State.Exploding;
+            CurrentFrame = 0;
             _Hitbox = Rectangle.Empty;
         }
         public void Draw(SpriteBatch sprite)

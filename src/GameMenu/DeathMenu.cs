@@ -69,7 +69,7 @@ namespace Teleportationman.GameMenu
 
             for (int i = 0; i < Messages.Count; i++)
                 if (Messages[i].Done)
-                    Messages.RemoveAt(i);
+                    Messages.RemoveAt(i--);
 
             base.Update(theGameTime);
         }

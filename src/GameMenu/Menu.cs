@@ -52,6 +52,7 @@ namespace Teleportationman.GameMenu
         {
             menuChange = mChange;
             this.theContent = theContent;
+            Menus.Add(this);
             
             font = this.theContent.Load<SpriteFont>(@"Menu\" + FontAsset);
             fontbold = this.theContent.Load<SpriteFont>(@"Menu/" + FontAsset + "Bold");
@@ -64,7 +65,7 @@ namespace Teleportationman.GameMenu
             if (InputBuffer < InputLimit)
                 InputBuffer += theGameTime.ElapsedGameTime.Milliseconds;
 
-            if (InputBuffer > InputLimit)
+            if (InputBuffer >= InputLimit)
             {
                 KeyboardState Kbs = Keyboard.GetState();
                 if (Kbs.IsKeyDown(Keys.Up))

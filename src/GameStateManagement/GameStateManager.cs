@@ -103,7 +103,9 @@ namespace Teleportationman.GameStateManagement
                 else
                 {
                     LoadingScreen.Done();
-                    BGLoader.Abort();
+                    // Waits for the loader thread to finish its last frame, so the shared sprite
+                    // batch is ended before the main thread draws again.
+                    BGLoader.Join();
                 }
                 
             }

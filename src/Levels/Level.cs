@@ -271,20 +271,20 @@ namespace Teleportationman.Levels
                 }
             }
 
-            // When a message is removed, the next one shifts into index i and waits for the next
-            // frame before it updates.
+            // When a message is removed, the next one shifts into index i and is updated in the
+            // same pass.
             for (int i = 0; i < Messages.Count; i++)
             {
                 if (!Messages[i].Done) { Messages[i].Update(theGameTime); }
-                else { Messages.RemoveAt(i); }
+                else { Messages.RemoveAt(i--); }
             }
 
             foreach (EffectAni Splatt in Splatts) { Splatt.Update(theGameTime); }
-            // Removing at i skips the element that shifts into place, so two dead mobs next to
-            // each other take two frames to clear.
+            // After a removal the element that shifts into index i is checked next, so every dead
+            // mob is cleared in the same frame.
             for (int i = 0; i < Mob.MobList.Count; i++)
             {
-                if (!Mob.MobList[i].IsAlive) { Mob.MobList.RemoveAt(i); }
+                if (!Mob.MobList[i].IsAlive) { Mob.MobList.RemoveAt(i--); }
             }
         }
 
@@ -435,6 +435,8 @@ namespace Teleportationman.Levels
                             }
                         }
                     }
+                    // With nothing moved there is nothing to redo, even when layer 1 is empty.
+                    if (Moved == 0) break;
                 }
             }
             else

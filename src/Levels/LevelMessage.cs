@@ -39,14 +39,14 @@ namespace Teleportationman.Levels
 
         public LevelMessage(string Message, ContentManager content)
         {
-            LoadDefault(content);
             this.Message = Message;
+            LoadDefault(content);
         }
 
         public LevelMessage(string Message, float Acceleration, ContentManager content)
         {
-            LoadDefault(content);
             this.Message = Message;
+            LoadDefault(content);
             this.Acceleration = Acceleration;
         }
 
@@ -93,8 +93,7 @@ namespace Teleportationman.Levels
 
         /// <summary>
         /// Message must already be set before this runs, because its width places the start and end
-        /// points. The constructors call this before overwriting Message, so the default text's
-        /// width is used.
+        /// points.
         /// </summary>
         void LoadDefault(ContentManager content)
         {

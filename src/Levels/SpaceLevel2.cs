@@ -93,9 +93,9 @@ namespace Teleportationman.Levels
             AddWayPoints(400, 477);
             AddWayPoints(417, 474);
             AddWayPoints(436, 472);
+            AddWayPoints(452, 469);
             AddWayPoints(467, 472);
             AddWayPoints(481, 471);
-            AddWayPoints(452, 469);
             AddWayPoints(493, 475);
             // Pit between x 493 and 708. The ground steps back up to 469 on the far side.
             AddWayPoints(493, 10000);

@@ -658,7 +658,7 @@ namespace Teleportationman.Levels
                     tmp = 0;
                     // One mob type is picked for the whole wave, so each wave is three mobs of the
                     // same kind.
-                    int rand = GSLevel.rand.Next(0, 2);
+                    int rand = GSLevel.rand.Next(0, 3);
                     
 
                     for (int t = 0; t < 3; t++)

@@ -296,7 +296,7 @@ namespace Teleportationman.Mobs
         /// <summary>
         /// While running, scans the waypoints ahead toward the player. It jumps over a drop of more
         /// than 600 px to the next walkable segment (slope within ±1.4), or up a step that is too
-        /// steep or flat and rising. These loops have no bounds checks on WayPoints.
+        /// steep or flat and rising. The scans stop at the ends of WayPoints.
         /// </summary>
         protected void JumpCheck(List<Vector2> WayPoints, Player1 player)
         {
@@ -304,14 +304,14 @@ namespace Teleportationman.Mobs
             {
                 if (Position.X < player.thePosition.X)
                 {
-                    for (int i = 0; WayPoints[WayPointIndex + i].X - Hitbox.Right < JumpMargin; i++)
+                    for (int i = 0; WayPointIndex + i + 1 < WayPoints.Count && WayPoints[WayPointIndex + i].X - Hitbox.Right < JumpMargin; i++)
                     {
                         //Deth Check
                         if (WayPoints[WayPointIndex + i + 1].Y - WayPoints[WayPointIndex + i].Y > 600)
                         {
 
                             bool Found = false;
-                            for (int j = 3; WayPoints[WayPointIndex + j].X - Hitbox.Right < 400; j++)
+                            for (int j = 3; WayPointIndex + j + 1 < WayPoints.Count && WayPoints[WayPointIndex + j].X - Hitbox.Right < 400; j++)
                             {
                                 float NextSlope = (WayPoints[WayPointIndex + j + 1].Y - WayPoints[WayPointIndex + j].Y)
                                     / (WayPoints[WayPointIndex + j + 1].X - WayPoints[WayPointIndex + j].X);
@@ -353,14 +353,14 @@ namespace Teleportationman.Mobs
                 }
                 if (Position.X > player.thePosition.X)
                 {
-                    for (int i = 1; Hitbox.Left - WayPoints[WayPointIndex - i].X < JumpMargin; i++)
+                    for (int i = 1; WayPointIndex - i - 1 >= 0 && Hitbox.Left - WayPoints[WayPointIndex - i].X < JumpMargin; i++)
                     {
                         if (WayPoints[WayPointIndex - i - 1].Y - WayPoints[WayPointIndex - i].Y > 600)
                         {
                             bool Found = false;
                             // Going left, the search starts four points back instead of three, and
                             // it returns instead of breaking.
-                            for (int j = 4; WayPoints[WayPointIndex - j].X - Hitbox.Left > -400; j++)
+                            for (int j = 4; WayPointIndex - j - 1 >= 0 && WayPoints[WayPointIndex - j].X - Hitbox.Left > -400; j++)
                             {
                                 float NextSlope = (WayPoints[WayPointIndex - j - 1].Y - WayPoints[WayPointIndex - j].Y)
                                      / (WayPoints[WayPointIndex - j - 1].X - WayPoints[WayPointIndex - j].X);
@@ -377,6 +377,7 @@ namespace Teleportationman.Mobs
                                 }                                
                             }
                             if (Found) return;
+                        }
                             float CurrentSlope = (WayPoints[WayPointIndex - i - 1].Y - WayPoints[WayPointIndex - i].Y)
                                 / (WayPoints[WayPointIndex - i - 1].X - WayPoints[WayPointIndex - i].X);
                             if (MathHelper.Clamp(CurrentSlope, -1.4f, 1.4f) != CurrentSlope || CurrentSlope == 0)
@@ -393,7 +394,6 @@ namespace Teleportationman.Mobs
                                     return;
                                 }
                             }
-                        }
                     }
                 }
             }
@@ -443,12 +443,12 @@ namespace Teleportationman.Mobs
         }
 
         /// <summary>
-        /// Returns the index of the end of the first segment whose X range holds Position.X, or 0
-        /// if none does. A caller then indexes WayPointIndex - 1, which is -1 when the result is 0.
+        /// Returns the index of the end of the first segment whose X range holds Position.X, or 1
+        /// if none does; the callers then find that segment doesn't hold Position.X.
         /// </summary>
         protected int CalculateClampWayPoints(List<Vector2> WayPoints)
         {
-            int ReturnWhat = 0;
+            int ReturnWhat = 1;
             for (int i = 1; i < WayPoints.Count; i++)
             {
                 if (MathHelper.Clamp(Position.X, WayPoints[i - 1].X, WayPoints[i].X) == Position.X)
@@ -476,8 +476,8 @@ namespace Teleportationman.Mobs
             return (float)Math.Round(ReturnWhat, 2);
         }
         /// <summary>
-        /// Ground height under the mob, rounded to whole pixels. Standing on a waypoint X uses the
-        /// right end's Y. Off the path, or with 2 or fewer points, it returns (0,0).
+        /// Ground height under the mob, rounded to whole pixels. Standing on a waypoint X uses that
+        /// waypoint's Y. Off the path, or with 2 or fewer points, it returns (0,0).
         /// </summary>
         protected Vector2 CalculateYPoint(List<Vector2> WayPoints)
         {
@@ -486,7 +486,7 @@ namespace Teleportationman.Mobs
             if (WayPoints.Count > 2)
             {
             if (Math.Round(WayPoints[WayPointIndex].X, 0) == Math.Round(Position.X, 0) || Math.Round(WayPoints[WayPointIndex - 1].X, 0) == Math.Round(Position.X, 0))
-            ReturnWhat = new Vector2(Position.X, WayPoints[WayPointIndex].Y);
+            ReturnWhat = new Vector2(Position.X, Math.Round(WayPoints[WayPointIndex].X, 0) == Math.Round(Position.X, 0) ? WayPoints[WayPointIndex].Y : WayPoints[WayPointIndex - 1].Y);
             else
                 if (MathHelper.Clamp(Position.X, WayPoints[WayPointIndex - 1].X, WayPoints[WayPointIndex].X) == Position.X)
             {

@@ -44,7 +44,7 @@ namespace Teleportationman.Weapons
             for (int i = 0; i < FireBalls.Count; i++)
             {
                 if (FireBalls[i].Done)
-                { FireBalls.RemoveAt(i); }
+                { FireBalls.RemoveAt(i--); }
             }
             if (fired)
             {

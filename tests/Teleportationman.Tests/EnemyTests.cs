@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
 using Teleportationman.Levels;
 using Teleportationman.Mobs;
@@ -57,6 +60,28 @@ namespace Teleportationman.Tests
             Assert.True(Player.theSpeed.Y < 0);
             Assert.Single(Level.Splatts);
             Assert.Equal(5, Player.theHP);
+        });
+
+        [Fact]
+        public void MobsJumpUpStepsEitherWayAndKeepToTheEndsOfTheirPath() => game.Run(() =>
+        {
+            game.StartLevel(0);
+            // A pit at each end, ground at 300 and, past a step down at x 100, at 400.
+            List<Vector2> path = new List<Vector2> { new Vector2(0, 1100), new Vector2(0, 300), new Vector2(100, 300), new Vector2(100, 400), new Vector2(300, 400), new Vector2(300, 1100) };
+            GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 60.0));
+            Mob Run(float x, float y, float playerX)
+            {
+                Player.thePosition = new Vector2(playerX, 400);
+                Mob mob = new testMob((ContentManager)Get(CurrentLevel, "theContentManager"), new Vector2(x, y), true, 1, Player);
+                for (int i = 0; i < 2; i++)
+                    mob.Update(frame, path, new List<Rectangle>());
+                return mob;
+            }
+
+            Assert.True(Run(150, 400, -500).thePosition.Y < 400);
+            Assert.Equal(400, Run(250, 400, 1000).thePosition.Y);
+            Assert.Equal(300, Run(50, 300, -500).thePosition.Y);
+            Assert.True(Run(-50, 300, -500).thePosition.Y > 300);
         });
 
         [Fact]

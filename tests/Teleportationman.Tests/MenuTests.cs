@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -33,6 +34,14 @@ namespace Teleportationman.Tests
         [Fact]
         public void UpAndDownMoveTheFocusEnterChoosesAndEscapeGoesBack() => game.Run(() =>
         {
+            // Frames of 50 ms add up to exactly the menus' 150 ms input delay.
+            TimeSpan frameTime = game.Game.TargetElapsedTime;
+            game.Game.TargetElapsedTime = TimeSpan.FromMilliseconds(50);
+            game.Press(Keys.Down, Keys.Down);
+            game.Game.TargetElapsedTime = frameTime;
+            Assert.Equal("Exit", FocusedEntry);
+            game.Press(Keys.Up, Keys.Up);
+
             game.Press(Keys.Up);
             Assert.Equal("Play", FocusedEntry);
             game.Press(Keys.Down, Keys.Enter);

@@ -93,6 +93,9 @@ namespace Teleportationman.Tests
             float hp = (float)Get(eye, "HP");
             game.Hold(1, Keys.D2);
             game.Frames(20);
+            game.Hold(1, Keys.Space);
+            foreach (Fireball shot in Weapons[1].Shots)
+                Assert.InRange(Vector2.Distance((Vector2)Get(shot, "Position"), shot.Hitbox.Center.ToVector2()), 0, 1.5f);
             game.HoldUntil(() => (float)Get(eye, "HP") < hp, 60, Keys.Space);
             Assert.Contains(Weapons[1].Shots, shot => shot.Hitbox == Rectangle.Empty);
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Teleportationman.Entities;
 using Teleportationman.Weapons;
 using Xunit;
 using static Teleportationman.Tests.GameDriver;
@@ -58,6 +59,25 @@ namespace Teleportationman.Tests
                 previousEnd = end;
             }
             Assert.True(checkedOnSlope > 10);
+
+            // Just past the slope's left waypoint the ground is that waypoint's height.
+            game.ExitToTitle();
+            WriteCheckPoint("firstLevel", 1, 1588.3f, 100);
+            game.StartLevel(0, 1);
+            game.HoldUntil(() => Player.theState != Player1.state.Falling, 120);
+            Assert.Equal(366, Player.thePosition.Y);
+        });
+
+        [Fact]
+        public void CloudsDriftLeftAndComeBackFromTheRight() => game.Run(() =>
+        {
+            game.StartLevel(0);
+            List<Cloud> clouds = (List<Cloud>)Get(CurrentLevel, "Clouds");
+            // Some 3 hours of drifting: each cloud goes round many times and bobs up and down.
+            foreach (Cloud cloud in clouds)
+                for (int i = 0; i < 600000; i++)
+                    cloud.Update(1 / 60f);
+            Assert.All(clouds, cloud => Assert.InRange(((Vector2)Get(cloud, "Position")).X, -800, 1780));
         });
 
         [Fact]
