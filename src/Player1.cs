@@ -407,7 +407,7 @@ namespace Teleportationman
                 State = state.Running;
             }
             // Being more than 10 px above or below the ground point counts as leaving the ground.
-            if ((State != state.Jumping && State != state.Falling) && MathHelper.Clamp(Position.Y, (float)YSlope.Y - 10, (float)YSlope.Y + 10) != Position.Y)
+            if ((State != state.Jumping && State != state.Falling) && MathHelper.Clamp(Position.Y, YSlope.Y - 10, YSlope.Y + 10) != Position.Y)
             {
                 State = state.Falling;
             }
@@ -415,7 +415,7 @@ namespace Teleportationman
             if (State == state.Running)
             {
                 Speed.X = MathHelper.Clamp(Speed.X, -MaxMoveSpeed, MaxMoveSpeed);
-                Speed.Y = (float)(Speed.X*KSlope) ;
+                Speed.Y = Speed.X*KSlope ;
                 // While running, Position.Y is snapped to the ground point every frame.
                 Position.Y = YSlope.Y;
             }
@@ -661,7 +661,7 @@ namespace Teleportationman
         {
             // The air sheet is used only beyond 30 px from the ground, so small drops keep the
             // current sheet.
-            if (State == state.Falling && (MathHelper.Clamp(Position.Y, (float)YSlope.Y - FallingMarginLimit, (float)YSlope.Y + FallingMarginLimit) != Position.Y))
+            if (State == state.Falling && (MathHelper.Clamp(Position.Y, YSlope.Y - FallingMarginLimit, YSlope.Y + FallingMarginLimit) != Position.Y))
             {
                 CurrentTexture = 2;
             }
@@ -797,7 +797,7 @@ namespace Teleportationman
             }
             // The origin is the bottom centre of the stand texture, so Position marks the feet.
             // The sprite is drawn relative to the camera.
-            aSprite.Draw(Textures[CurrentTexture],Position - Camera.Position, sheetFrame, new Color(255, 255, 255, 255), rotation, new Vector2(playerStandTexture.Width/2, (float)playerStandTexture.Height), Scale, spriteEffect, 0f);
+            aSprite.Draw(Textures[CurrentTexture],Position - Camera.Position, sheetFrame, new Color(255, 255, 255, 255), rotation, new Vector2(playerStandTexture.Width/2, playerStandTexture.Height), Scale, spriteEffect, 0f);
             foreach (Weapon Weapon in MyWeapon)
             {
                 Weapon.Draw(aSprite);

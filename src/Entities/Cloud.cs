@@ -22,7 +22,7 @@ namespace Teleportationman.Entities
         /// </summary>
         public Cloud(ContentManager theContentManager)
         {
-            Position = new Vector2((float)(GSLevel.rand.Next(-700, 1780)), (float)(GSLevel.rand.Next(-200, 450)));
+            Position = new Vector2(GSLevel.rand.Next(-700, 1780), GSLevel.rand.Next(-200, 450));
             texture = theContentManager.Load<Texture2D>("Environment/Clouds/bana1cloud" + GSLevel.rand.Next(1, 3).ToString());
             RandomScaleSpeed();
         }
@@ -50,7 +50,7 @@ namespace Teleportationman.Entities
         {
             if(Position.X < -700)
             {
-                Position = new Vector2((float)(1280+GSLevel.rand.Next(0, 500)), (float)(GSLevel.rand.Next(-200, 450)));
+                Position = new Vector2(1280+GSLevel.rand.Next(0, 500), GSLevel.rand.Next(-200, 450));
                 RandomScaleSpeed();
             }
             // DirectionX flips the vertical acceleration here. Horizontal speed isn't affected.

@@ -38,7 +38,7 @@ namespace Teleportationman.GameMenu
 		}
 		public override void Draw(SpriteBatch sb)
 		{
-			float totalHeight = (float)(Entries.Count / 2f);
+			float totalHeight = Entries.Count / 2f;
 			// Six entries give 3 × (half the font line height + 50), used to shift the list up so
 			// it centers around y = 360.
 			totalHeight *= (font.MeasureString("Abc").Y / 2f + 50f);

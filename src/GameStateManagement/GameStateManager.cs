@@ -85,7 +85,7 @@ namespace Teleportationman.GameStateManagement
             
             if (GSargs.Quit == true)
             {
-                (Game as Game1).Exit();
+                Game.Exit();
             }
             if (GSargs.LoadingChange == true)
             {

@@ -583,7 +583,7 @@ namespace Teleportationman.Levels
             finally
             {
                 if (writer != null)
-                    ((IDisposable)writer).Dispose();
+                    writer.Dispose();
             }
         }
 

@@ -51,10 +51,10 @@ namespace Teleportationman.Weapons
                 Fire = new EffectAni(content, Origin, "Player/Graphics/FireBall/FireAni", 5, 15, false, Color.White, 1, Rotation);
                 // Four balls share the horizontal speed of 800 * Direction and differ only in
                 // vertical speed, which spreads them into a fan.
-                FireBalls.Add(new Fireball(Origin, new Vector2((float)(800 * Direction), -90), content, 0));
-                FireBalls.Add(new Fireball(Origin, new Vector2((float)(800 * Direction), -200), content, 0));
-                FireBalls.Add(new Fireball(Origin, new Vector2((float)(800 * Direction), 90), content, 0));
-                FireBalls.Add(new Fireball(Origin, new Vector2((float)(800 * Direction), 200), content, 0));
+                FireBalls.Add(new Fireball(Origin, new Vector2(800 * Direction, -90), content, 0));
+                FireBalls.Add(new Fireball(Origin, new Vector2(800 * Direction, -200), content, 0));
+                FireBalls.Add(new Fireball(Origin, new Vector2(800 * Direction, 90), content, 0));
+                FireBalls.Add(new Fireball(Origin, new Vector2(800 * Direction, 200), content, 0));
             }
             
         }
