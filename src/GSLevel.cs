@@ -77,8 +77,7 @@ namespace Teleportationman
             // is false.
             if (lArgs.DeleteCPs)
             {
-                string[] x = Directory.GetDirectories("CheckPoints");
-                foreach (string s in x)
+                foreach (string s in Directory.GetDirectories("CheckPoints"))
                     if (s != "CheckPoints/" + lArgs.LevelName)
                         Directory.Delete(s, true);
             }

@@ -556,8 +556,7 @@ namespace Teleportationman.Levels
                 writer.WriteStartElement("Mobs");
                 foreach (Mob m in Mob.MobList)
                 {
-                    string myMobName = m.ToString();
-                    writer.WriteStartElement(myMobName);
+                    writer.WriteStartElement(m.ToString());
                     writer.WriteStartElement("Position");
                     writer.WriteAttributeString("X", m.thePosition.X.ToString());
                     writer.WriteAttributeString("Y", m.thePosition.Y.ToString());
