@@ -15,7 +15,7 @@ namespace Teleportationman.Weapons
         /// <summary>
         /// Starts at Cooldown so the bomb is ready on the first press.
         /// </summary>
-        int Buffer = 10000;
+        int Buffer = Cooldown;
         const int Cooldown = 10000;
 
         public override byte CDTime()

@@ -12,7 +12,7 @@ namespace Teleportationman.Weapons
         /// <summary>
         /// Starts full, so the first shot can fire at once.
         /// </summary>
-        private int Buffer = 200;
+        private int Buffer = Cooldown;
         public override byte CDTime()
         {
             // Readout from 55 to 255, clamped so the cast to byte cannot overflow.

@@ -15,7 +15,7 @@ namespace Teleportationman.Weapons
         /// <summary>
         /// Starts full, so the first shot can fire at once.
         /// </summary>
-        private int Buffer = 200;
+        private int Buffer = Cooldown;
         /// <summary>
         /// Cooldown readout from 55 (just fired) to 255 (ready). For example, Buffer 100 gives 55 +
         /// 0.5 * 200 = 155. The clamp keeps the result within byte range.
