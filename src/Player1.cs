@@ -123,7 +123,7 @@ namespace Teleportationman
         private Vector2 Speed = new Vector2(0, 0);
 
         private Texture2D HPBar;
-        private Rectangle Hitbox = new Rectangle(0, 0, playerHitboxWidth1, playerHitboxHeight1);
+        private Rectangle Hitbox = new Rectangle(0, 0, playerHitboxWidth, playerHitboxHeight);
         private int JumpBuffer = 601;
         private int GodModeBuffer = 0;
 
@@ -144,10 +144,10 @@ namespace Teleportationman
         const int playerWidth = 144;
         const int playerHeight = 144;
 
-        const int playerHitboxWidth1 = 60;
-        const int playerHitboxWidth2 = -32;
-        const int playerHitboxHeight1 = 110;
-        const int playerHitboxHeight2 = -124;
+        const int playerHitboxWidth = 60;
+        const int playerHitboxOffsetX = -32;
+        const int playerHitboxHeight = 110;
+        const int playerHitboxOffsetY = -124;
 
         const int playerPosX = 640;
         const int playerPosY = 380;
@@ -231,7 +231,7 @@ namespace Teleportationman
             // Boundry holds the horizontal limits: X is the minimum and Y the maximum.
             Position.X = MathHelper.Clamp(Position.X, Boundry.X, Boundry.Y);
             // The hitbox sits 32 px left of and 124 px above Position, which marks the feet.
-            Hitbox = new Rectangle((int)(Position.X + playerHitboxWidth2), (int)(Position.Y + playerHitboxHeight2), Hitbox.Width, Hitbox.Height);
+            Hitbox = new Rectangle((int)(Position.X + playerHitboxOffsetX), (int)(Position.Y + playerHitboxOffsetY), Hitbox.Width, Hitbox.Height);
             
             foreach(Weapon x in MyWeapon)
             {
@@ -780,7 +780,7 @@ namespace Teleportationman
                 // The icon's alpha follows the weapon cooldown. A value of 255 means the weapon is
                 // ready, and the icon is then tinted green. Icons are placed 100 px apart starting
                 // at x = 70, and the selected one is drawn at 1.5×.
-                Color icoloraoleco = new Color(FallingResetMinimum, 255, 255, (int)MyWeapon[i].CDTime());
+                Color IconColor = new Color(FallingResetMinimum, 255, 255, (int)MyWeapon[i].CDTime());
                 float scales = 1;
 
                 if (i == CurrentWeapon)
@@ -789,10 +789,10 @@ namespace Teleportationman
                 }
                 if (MyWeapon[i].CDTime() == 255)
                 {
-                    icoloraoleco = new Color(50, 255, 50, 255);
+                    IconColor = new Color(50, 255, 50, 255);
                 }
                 
-                aSprite.Draw(WepIcon, new Vector2((70 + i * 100), 0), Weapon.Icon[i], icoloraoleco, 0f, Vector2.Zero, scales,SpriteEffects.None,0f);
+                aSprite.Draw(WepIcon, new Vector2((70 + i * 100), 0), Weapon.Icon[i], IconColor, 0f, Vector2.Zero, scales,SpriteEffects.None,0f);
                 
             }
             // The origin is the bottom centre of the stand texture, so Position marks the feet.
@@ -808,19 +808,19 @@ namespace Teleportationman
                 // The pips shrink as HP grows: 5 HP gives 0.5 and 1 HP gives 1.3.
                 float scale = 1.5f - _HP / 5f;
                 int HPWT = _HP / 2;
-                double HPBarWidthThingy = _HP / 2f;
-                double HPBarTestifkhad = HPBarWidthThingy - (_HP / 2);
+                double HalfHP = _HP / 2f;
+                double OddHP = HalfHP - (_HP / 2);
                 // With an odd HP the row shifts left by half a pip, so the bar stays centred on x
                 // = 640. For 5 HP each pip is w/2 wide and the row starts at 640 - w - w/4.
-                if(HPBarTestifkhad != 0)
+                if(OddHP != 0)
                 {
-                    HPBarTestifkhad = 1;
+                    OddHP = 1;
                 }
                 else
                 {
-                    HPBarTestifkhad = 0;
+                    OddHP = 0;
                 }
-                aSprite.Draw(HPBar, new Vector2((i - 1) * (HPBar.Width * scale) + (640 - (HPBar.Width * scale) * HPWT - (((HPBar.Width * scale) / 2) * (int)HPBarTestifkhad)), 8), new Rectangle(0, 0, 90,90), Color.White, 0f, new Vector2(0,0), scale,SpriteEffects.None,0f);
+                aSprite.Draw(HPBar, new Vector2((i - 1) * (HPBar.Width * scale) + (640 - (HPBar.Width * scale) * HPWT - (((HPBar.Width * scale) / 2) * (int)OddHP)), 8), new Rectangle(0, 0, 90,90), Color.White, 0f, new Vector2(0,0), scale,SpriteEffects.None,0f);
             }
         }
 
