@@ -11,7 +11,7 @@ namespace Teleportationman.Entities
         float _Scale;
         public float Scale { get { return _Scale; } }
         Vector2 Speed = new Vector2(0, 0);
-        float DirectionX = -1f;
+        float DirectionY = -1f;
         float MaxSpeedX = 15f;
         float AccelerationY = 0.5f;
         float MaxYMovement = 1.8f; 
@@ -29,7 +29,7 @@ namespace Teleportationman.Entities
 
         /// <summary>
         /// AccelerationY and MaxYMovement are set from their starting values and the new scale, so
-        /// they don't compound over respawns. Clouds always drift left, whatever DirectionX is.
+        /// they don't compound over respawns. Clouds always drift left.
         /// </summary>
         void RandomScaleSpeed()
         {
@@ -53,12 +53,12 @@ namespace Teleportationman.Entities
                 Position = new Vector2(1280+GSLevel.rand.Next(0, 500), GSLevel.rand.Next(-200, 450));
                 RandomScaleSpeed();
             }
-            // DirectionX flips the vertical acceleration here. Horizontal speed isn't affected.
+            // DirectionY flips the vertical acceleration here. Horizontal speed isn't affected.
             if (MathHelper.Clamp(Speed.Y, -MaxYMovement, MaxYMovement) != Speed.Y)
             {
-                DirectionX = DirectionX * -1;
+                DirectionY = DirectionY * -1;
             }
-            Speed.Y += DirectionX * AccelerationY * elapsed;
+            Speed.Y += DirectionY * AccelerationY * elapsed;
             // Scale is applied again here, so larger clouds move faster, which gives a parallax
             // effect.
             Position += new Vector2(Speed.X * elapsed * this._Scale, Speed.Y * elapsed * this._Scale);
