@@ -140,16 +140,16 @@ namespace Teleportationman.Entities
                 // The ratio Y/X turns the sprite along the flight direction; when Y is 0 the ratio
                 // is zero and the rotation is unchanged, as it also is for a zero vector, where
                 // the ratio is NaN.
-                float Countetangent = Velocity.Y / Velocity.X;
-                if (Countetangent < 0)
+                float Tangent = Velocity.Y / Velocity.X;
+                if (Tangent < 0)
                 {
-                    Rotation = (float)Math.Atan(Countetangent);
+                    Rotation = (float)Math.Atan(Tangent);
                 }
-                else if (Countetangent > 0)
+                else if (Tangent > 0)
                 {
                     // For a positive ratio this gives atan(-X/Y) + π/2, which equals atan(Y/X),
                     // e.g. for a 45-degree path both give π/4.
-                    Rotation = (float)Math.Atan(-1f / Countetangent) + (float)(Math.PI / 2);
+                    Rotation = (float)Math.Atan(-1f / Tangent) + (float)(Math.PI / 2);
                 }
                 // The hitbox follows the position but keeps its size, which stays zero after
                 // Impact.
@@ -201,23 +201,23 @@ namespace Teleportationman.Entities
         public void Draw(SpriteBatch sprite)
         {
             Texture2D texture;
-            int PictureHores = 0;
+            int TotalPicturesW = 0;
             float Scale = 1;
             if (state == State.Flying)
             {
                 texture = ball;
-                PictureHores = 5;
+                TotalPicturesW = 5;
             }
             else
             {
                 texture = explosion;
-                PictureHores = 7;
+                TotalPicturesW = 7;
                 // Explosions are drawn six times larger than the ball.
                 Scale = 6;
             }
             sprite.Draw(texture, Position - Camera.Position,
-                new Rectangle(texture.Width / PictureHores * CurrentFrame, 0, texture.Width / PictureHores, texture.Height),
-                Color.White, Rotation, new Vector2(texture.Width / PictureHores / 2, texture.Height / 2), Scale, fEffect, 0f);
+                new Rectangle(texture.Width / TotalPicturesW * CurrentFrame, 0, texture.Width / TotalPicturesW, texture.Height),
+                Color.White, Rotation, new Vector2(texture.Width / TotalPicturesW / 2, texture.Height / 2), Scale, fEffect, 0f);
         }
     }
 }
