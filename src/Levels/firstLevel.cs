@@ -18,8 +18,8 @@ namespace Teleportationman.Levels
         
 
         bool BossFight = false;
-        double tmp = 0;
-        int tmpMobCount = 0;
+        double WaveTimer = 0;
+        int MobCountBeforeArena = 0;
 
         #region Construct
 
@@ -651,11 +651,11 @@ namespace Teleportationman.Levels
                 player.thePosition = new Vector2(MathHelper.Clamp(player.thePosition.X, 19376, 21700), player.thePosition.Y);
                 Camera.Position = new Vector2(MathHelper.Clamp(Camera.Position.X, 19376, 20420), Camera.Position.Y);
 
-                // Waves come roughly every 15 seconds of accumulated frame time. Script 6 sets tmp
-                // to 10, so the first wave arrives about 5 seconds after the fight starts.
-                if (tmp > 15)
+                // Waves come roughly every 15 seconds of accumulated frame time. Script 6 sets
+                // WaveTimer to 10, so the first wave arrives about 5 seconds after the fight starts.
+                if (WaveTimer > 15)
                 {
-                    tmp = 0;
+                    WaveTimer = 0;
                     // One mob type is picked for the whole wave, so each wave is three mobs of the
                     // same kind.
                     int rand = GSLevel.rand.Next(0, 3);
@@ -676,14 +676,14 @@ namespace Teleportationman.Levels
                 }
                 else
                 {
-                    tmp += theGameTime.ElapsedGameTime.TotalSeconds;
+                    WaveTimer += theGameTime.ElapsedGameTime.TotalSeconds;
                 }
 
 
-                // tmpMobCount is the list size taken right before the arena's lead mob was added.
-                // When the list shrinks back to that size or below, the fight ends and the clamps
-                // stop.
-                if (Mob.MobList.Count <= tmpMobCount)
+                // MobCountBeforeArena is the list size taken right before the arena's lead mob was
+                // added. When the list shrinks back to that size or below, the fight ends and the
+                // clamps stop.
+                if (Mob.MobList.Count <= MobCountBeforeArena)
                     BossFight = false;
 
                 // Mobs are held inside the same X range as the player, so none can leave the arena
@@ -755,12 +755,12 @@ namespace Teleportationman.Levels
                     break;
 
                 case 6:
-                    // tmpMobCount is read before the arena's lead mob is added, so the fight lasts
-                    // until the lead mob and every wave are gone.
-                    tmpMobCount = Mob.MobList.Count;
+                    // MobCountBeforeArena is read before the arena's lead mob is added, so the fight
+                    // lasts until the lead mob and every wave are gone.
+                    MobCountBeforeArena = Mob.MobList.Count;
                     Mob.MobList.Add(new Mobs.eyeMob(theContentManager, new Vector2(20000, 100), true, 2.2f, player, 20));
                     BossFight = true;
-                    tmp = 10;
+                    WaveTimer = 10;
                     break;
                 
             }
