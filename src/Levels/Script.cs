@@ -14,7 +14,7 @@ namespace Teleportationman.Levels
     {
         public Vector2 Placement
         {
-            get { return _PlacementX; }
+            get { return _Placement; }
         }
         /// <summary>
         /// Set from outside, so each script can be marked as already triggered.
@@ -25,12 +25,12 @@ namespace Teleportationman.Levels
             get { return _Used; }
         }
 
-        Vector2 _PlacementX;
+        Vector2 _Placement;
         bool _Used;
 
         public Script(float BorderX1, float BorderX2)
         {
-            _PlacementX = new Vector2(BorderX1, BorderX2);
+            _Placement = new Vector2(BorderX1, BorderX2);
         }
     }
 }
