@@ -446,13 +446,13 @@ namespace Teleportationman
                     // A sideways block needs the player centre to be outside the obstacle edge by
                     // the 5 px margin, movement toward it, and the hitbox top above the obstacle
                     // bottom plus 10 px. Only Speed.X is stopped. Position is not pushed out.
-                    if (Obstacle.Left + 5 > Position.X && Speed.X > 0 && Hitbox.Top < Obstacle.Bottom + FallingTimeLimitGFX)
+                    if (Obstacle.Left + 5 > Position.X && Speed.X > 0 && Hitbox.Top < Obstacle.Bottom + 10)
                     {
                         Speed.X = 0;
 
                         
                     }
-                    else if (Obstacle.Right - 5 < Position.X && Speed.X < 0 && Hitbox.Top < Obstacle.Bottom + FallingTimeLimitGFX)
+                    else if (Obstacle.Right - 5 < Position.X && Speed.X < 0 && Hitbox.Top < Obstacle.Bottom + 10)
                     {
                         Speed.X = 0;
                         
@@ -780,7 +780,7 @@ namespace Teleportationman
                 // The icon's alpha follows the weapon cooldown. A value of 255 means the weapon is
                 // ready, and the icon is then tinted green. Icons are placed 100 px apart starting
                 // at x = 70, and the selected one is drawn at 1.5×.
-                Color IconColor = new Color(FallingResetMinimum, 255, 255, (int)MyWeapon[i].CDTime());
+                Color IconColor = new Color(100, 255, 255, (int)MyWeapon[i].CDTime());
                 float scales = 1;
 
                 if (i == CurrentWeapon)
